@@ -1,0 +1,8 @@
+using Opsive.ThirdPersonController;
+
+/// <summary>
+/// The character's punch ability.
+/// </summary>
+public class Punch : Ability
+{
+}

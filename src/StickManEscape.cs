@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StickManEscape : MonoBehaviour
+{
+    // Spawned where a pickup is collected.
+    public GameObject HolyEffect;
+}
