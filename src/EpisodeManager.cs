@@ -167,9 +167,9 @@ public class EpisodeManager : SingeltonBase<EpisodeManager>
     private int IdentifyEpisodeNum(int Level) {
         int mEpisodeNum=0;
         for (int i = 0; i < TotalEpisodes(); i++) {
-            // Both bounds are strict, so a level equal to an episode's min or max matches none and
-            // falls back to episode 0.
-            if (Level>getMinLevelofEpisode(i) && Level<getMaxLevelofEpisode(i)){
+            // An episode's levels run from its min + 1 up to its max; a level in none falls back
+            // to episode 0.
+            if (Level>getMinLevelofEpisode(i) && Level<=getMaxLevelofEpisode(i)){
                 mEpisodeNum = i;
                 return mEpisodeNum;
             }
