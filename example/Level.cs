@@ -70,6 +70,8 @@ public class Level
                 spray.AddComponent<BoxCollider>().enabled = false;
             }
         }
+        foreach (var item in level.handItems)
+            item.SetActive(item == level.handItems[4]);
         attacks.playerHandComponents = level.handItems;
         attacks.FireExtingusher = level.handItems[0];
         attacks.Hammer = level.handItems[2];
@@ -78,7 +80,10 @@ public class Level
         attacks.HammerButton = Make("hammerButton");
         attacks.SuperMoveButton = Make("superMoveButton");
         attacks.magicMoveButton = Make("magicMoveButton");
+        foreach (var button in new[] { attacks.FireExtingusherButton, attacks.HammerButton, attacks.SuperMoveButton, attacks.magicMoveButton })
+            button.SetActive(false);
         attacks.SuperMoveObject = Make("superMove", "Untagged", player);
+        attacks.SuperMoveObject.SetActive(false);
         attacks.Axe = Make("axe", "Untagged", player);
         attacks.Axe.AddComponent<BoxCollider>();
         attacks.swingSound = player.AddComponent<AudioSource>();

@@ -654,6 +654,16 @@ public class AttackAnimationEventReciever : MonoBehaviour
 
     public void startPunching()
     {
+        // A press opens the combo window; each later press keeps it open half a second longer.
+        if (checkPlayerHasClick)
+        {
+            timerToStopCombo++;
+        }
+        else
+        {
+            checkPlayerHasClick = true;
+            StartCoroutine(ClickCounter());
+        }
         // The click count cycles 1,2,3,4,1,... so the numbers stored in registerClinkCount always
         // fall in 1..4. That is the range PlayRegisterAnimation maps to AttackType 11..14.
         if (AttackAnimationEventReciever.playerClickCount < 4)
