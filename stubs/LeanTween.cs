@@ -21,6 +21,6 @@ public class LeanTween : MonoBehaviour
         Vector3 position = transform.localPosition;
         position.x = fromX + (toX - fromX) * Math.Min(1, elapsed / duration);
         transform.localPosition = position;
-        if (elapsed >= duration) Destroy(this);
+        if (elapsed + 1e-4f >= duration) Destroy(this);
     }
 }

@@ -32,7 +32,7 @@ public class iTween : MonoBehaviour
     {
         elapsed += Time.deltaTime;
         transform.position = Vector3.Lerp(from, to, elapsed / duration);
-        if (elapsed < duration) return;
+        if (elapsed + 1e-4f < duration) return;
         Destroy(this);
         if (oncomplete != null) oncompletetarget.SendMessage(oncomplete);
     }
