@@ -35,7 +35,7 @@ public class EnemyInfire : MonoBehaviour {
 	void OnTriggerExit(Collider col){
 		if (col.gameObject.CompareTag (Constants.TANK3D_TAG_ENEMY)) {
 			HealthController healthController = col.gameObject.GetComponent<HealthController> ();
-			if (healthController && !healthController.isInFire) {
+			if (healthController && healthController.isInFire) {
 				healthController.startFire = false;
 				healthController.isInFire = false;
 			}
