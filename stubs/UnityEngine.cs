@@ -264,16 +264,14 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random(0);
+        static readonly System.Random random = new System.Random(0);
 
-        public static void InitState(int seed) { random = new System.Random(seed); }
         public static int Range(int min, int max) => random.Next(min, max);
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
