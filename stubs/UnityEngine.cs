@@ -51,7 +51,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            var root = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var root = (GameObject)(Object)original;
             GameObject copy = CopyTree(root, map);
             copy.name = root.name + "(Clone)";
             foreach (var pair in map.Where(p => p.Key is Component))
