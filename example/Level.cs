@@ -63,6 +63,7 @@ public class Level
         for (int i = 0; i < items.Length; i++)
         {
             level.handItems[i] = Make(items[i], "Untagged", player);
+            level.handItems[i].SetActive(i == (int)AttackAnimationEventReciever.playerComponents.punch);
             if (i < 2)
             {
                 var spray = Make("spray", "waterSpray", level.handItems[i]);
@@ -70,8 +71,6 @@ public class Level
                 spray.AddComponent<BoxCollider>().enabled = false;
             }
         }
-        foreach (var item in level.handItems)
-            item.SetActive(item == level.handItems[4]);
         attacks.playerHandComponents = level.handItems;
         attacks.FireExtingusher = level.handItems[0];
         attacks.Hammer = level.handItems[2];

@@ -143,7 +143,7 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(type, true);
             foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if (field.GetValue(component) == null && (field.FieldType.IsArray || typeof(IList).IsAssignableFrom(field.FieldType)))
+                if (field.GetValue(component) == null && typeof(IList).IsAssignableFrom(field.FieldType))
                     field.SetValue(component, field.FieldType.IsArray ? Array.CreateInstance(field.FieldType.GetElementType(), 0) : Activator.CreateInstance(field.FieldType));
             return Attach(component);
         }
@@ -416,7 +416,7 @@ namespace UnityEngine
                 now += seconds;
                 Time.time = (float)now;
                 Time.deltaTime = seconds;
-                var live = Scene().Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+                var live = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
                 foreach (var behaviour in live.Where(b => !b.started && !b.destroyed))
                 {
                     behaviour.started = true;
@@ -424,7 +424,7 @@ namespace UnityEngine
                 }
                 foreach (var behaviour in live.Where(b => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy))
                     Call(behaviour, "Update", null);
-                foreach (var agent in Scene().Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<NavMeshAgent>().Where(a => a.enabled))
+                foreach (var agent in Object.FindObjectsOfType<NavMeshAgent>().Where(a => a.enabled))
                     agent.Walk(seconds);
                 foreach (var routine in routines.ToList())
                     if (routines.Contains(routine) && (routine.wakeFrame > 0 ? frame >= routine.wakeFrame : now + 1e-6 >= routine.wakeAt))
