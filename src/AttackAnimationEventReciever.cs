@@ -828,11 +828,8 @@ public class AttackAnimationEventReciever : MonoBehaviour
     public void OnWeaponAttackStart()
     {
         Constants.AttackEnabled = false;
-        // StopCoroutine is given a new enumerator, not the one started earlier, so it may not
-        // cancel a running fallback. Each start then adds another 3 s timer that sets
-        // AttackEnabled back to true.
-        StopCoroutine(EnableAttackOnException());
-        StartCoroutine(EnableAttackOnException());
+        StopCoroutine("EnableAttackOnException");
+        StartCoroutine("EnableAttackOnException");
 
         if (weapon != null)
         {
@@ -867,8 +864,8 @@ public class AttackAnimationEventReciever : MonoBehaviour
     public void OnPunch2AttackStart()
     {
         Constants.AttackEnabled = false;
-        StopCoroutine(EnableAttackOnException());
-        StartCoroutine(EnableAttackOnException());
+        StopCoroutine("EnableAttackOnException");
+        StartCoroutine("EnableAttackOnException");
         if (punch2Weapon != null)
         {
             punch2Weapon.enableCollider();

@@ -334,7 +334,7 @@ public class PandaController : MonoBehaviour {
             }
             else
             {
-                enemiesList.RemoveAt(i);
+                enemiesList.RemoveAt(i--);
             }
         }
     }

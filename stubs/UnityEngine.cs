@@ -236,8 +236,11 @@ namespace UnityEngine
         /// <summary>Runs the routine at once up to its first yield.</summary>
         public void StartCoroutine(IEnumerator routine) => Host.Resume(new Host.Routine { owner = this, routine = routine });
 
-        /// <summary>Stops only that same enumerator.</summary>
-        public void StopCoroutine(IEnumerator routine) => Host.routines.RemoveAll(r => r.routine == routine);
+        /// <summary>Starts the named coroutine method under its name.</summary>
+        public void StartCoroutine(string methodName) => Host.Resume(new Host.Routine { owner = this, name = methodName, routine = (IEnumerator)Host.Call(this, methodName, null) });
+
+        /// <summary>Stops every coroutine this behaviour started under that name.</summary>
+        public void StopCoroutine(string methodName) => Host.routines.RemoveAll(r => r.owner == this && r.name == methodName);
 
         public void Invoke(string methodName, float time) => StartCoroutine(CallLater(methodName, time));
 
@@ -387,6 +390,7 @@ namespace UnityEngine
         internal class Routine
         {
             public MonoBehaviour owner;
+            public string name;
             public IEnumerator routine;
             public double wakeAt;
             public int wakeFrame;
