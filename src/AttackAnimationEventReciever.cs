@@ -133,7 +133,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
             // to 0.
             PlayerAnim.SetFloat("IdelEmptyHandorNot",1);         
             GameObject holyeffect = this.gameObject.GetComponent<StickManEscape>().HolyEffect;
-            GameObject HolyEffect_ = (GameObject) Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
+            Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
         }
 
         if (other.tag == Constants.TANK3D_Fire_Extingusher && this.gameObject.CompareTag(Constants.TANK3D_TAG_PLAYER))
@@ -153,7 +153,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
             PlayerAnim.SetFloat("IdelEmptyHandorNot", 0);
             disable_fire_exting_E();
             GameObject holyeffect = this.gameObject.GetComponent<StickManEscape>().HolyEffect;
-            GameObject HolyEffect_ = (GameObject)Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
+            Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
         }
         if (other.tag == Constants.TANK3D_Water_Hose && this.gameObject.CompareTag(Constants.TANK3D_TAG_PLAYER))
         {
@@ -164,7 +164,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
             PlayerAnim.SetFloat("IdelEmptyHandorNot", 0);
             disable_fire_hose_E();
             GameObject holyeffect = this.gameObject.GetComponent<StickManEscape>().HolyEffect;
-            GameObject HolyEffect_ = (GameObject)Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
+            Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
         }
 
         if (other.tag == Constants.TANK3D_CandyStick && this.gameObject.CompareTag(Constants.TANK3D_TAG_PLAYER))
@@ -174,7 +174,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
             SuperMoveButton.SetActive(true);
             PlayerAnim.SetFloat("IdelEmptyHandorNot", 0);
             GameObject holyeffect = this.gameObject.GetComponent<StickManEscape>().HolyEffect;
-            GameObject HolyEffect_ = (GameObject)Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
+            Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
         }
 
         if (other.tag == Constants.TANK3D_magicMove && this.gameObject.CompareTag(Constants.TANK3D_TAG_PLAYER))
@@ -185,7 +185,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
             gameObject.GetComponent<AudioSource>().PlayOneShot(collectsound);
             PlayerAnim.SetFloat("IdelEmptyHandorNot", 0);
             GameObject holyeffect = this.gameObject.GetComponent<StickManEscape>().HolyEffect;
-            GameObject HolyEffect_ = (GameObject)Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
+            Instantiate(holyeffect, new Vector3(other.transform.position.x, (other.transform.position.y + .5f), other.transform.position.z), Quaternion.identity);
         }
         // Only the first family object touched is remembered. Later ones are ignored, since
         // OnlyOnce never resets here.
@@ -241,7 +241,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
     {
         // Index 0 in playerHandComponents must be the extinguisher, matching
         // playerComponents.fire_extinguisher.
-        GameObject fire_exting = (GameObject)playerHandComponents[0];
+        GameObject fire_exting = playerHandComponents[(int)playerComponents.fire_extinguisher];
         Transform[]  subComponents = fire_exting.GetComponentsInChildren<Transform>();
         foreach (Transform t in subComponents)
         {
@@ -262,7 +262,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
        if(transform.gameObject.name== "player_character")
         {
             fire_clear_sound.Stop();
-            GameObject fire_exting = (GameObject)playerHandComponents[0];
+            GameObject fire_exting = playerHandComponents[(int)playerComponents.fire_extinguisher];
             Transform[] subComponents = fire_exting.GetComponentsInChildren<Transform>();
             foreach (Transform t in subComponents)
             {
@@ -282,7 +282,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
     void enable_fire_hose_E()
     {
         // Index 1 must be the hose, matching playerComponents.hose.
-        GameObject fire_hose = (GameObject)playerHandComponents[1];
+        GameObject fire_hose = playerHandComponents[(int)playerComponents.hose];
         Transform[] subComponents = fire_hose.GetComponentsInChildren<Transform>();
         foreach (Transform t in subComponents)
         {
@@ -297,7 +297,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
     }
     public void disable_fire_hose_E()
     {
-        GameObject fire_hose = (GameObject)playerHandComponents[1];
+        GameObject fire_hose = playerHandComponents[(int)playerComponents.hose];
         Transform[] subComponents = fire_hose.GetComponentsInChildren<Transform>();
         foreach (Transform t in subComponents)
         {
@@ -717,7 +717,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
 
     public void ShowComboNumber()
     {
-        GameObject comboNumber = Instantiate(comboNumberPrefab, comboNumberPos.transform.position, Quaternion.identity) as GameObject;
+        GameObject comboNumber = Instantiate(comboNumberPrefab, comboNumberPos.transform.position, Quaternion.identity);
         // Indices run 1..4 and wrap back to 1, so comboParticleMaterial must hold at least 5
         // entries. Element 0 is never used here.
         if (comboParticleNumber > 4)

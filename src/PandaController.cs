@@ -299,7 +299,7 @@ public class PandaController : MonoBehaviour {
         flag = false;
         // Hides the model and flies a particle from the panda to playerHandPos over `time`
         // seconds; PandaReset runs when it arrives.
-        throwParticle = Instantiate(pandaThrowParticle, transform.position, Quaternion.identity) as GameObject;
+        throwParticle = Instantiate(pandaThrowParticle, transform.position, Quaternion.identity);
         pandaObj.SetActive(false);
         iTween.MoveTo(throwParticle.gameObject, iTween.Hash("position", playerHandPos.transform.position, "time", time, "oncomplete", "PandaReset", "oncompletetarget", gameObject));
     }
