@@ -727,13 +727,12 @@ public class AttackAnimationEventReciever : MonoBehaviour
         
         comboNumber.GetComponent<ParticleSystem>().GetComponent<Renderer>().material = comboParticleMaterial[comboParticleNumber];
         comboParticleNumber++;
-        GameObject go = comboNumber;
 
         // The combo number drifts 1 unit upward over 0.6 s and is played only once.
-        var move = go.AddComponent(typeof(TransitionMove)) as TransitionMove;
+        var move = comboNumber.AddComponent(typeof(TransitionMove)) as TransitionMove;
         move.duration = .6f;
-        move.from = go.transform.position;
-        move.to = new Vector3(go.transform.position.x, go.transform.position.y + 1f, go.transform.position.z);
+        move.from = comboNumber.transform.position;
+        move.to = new Vector3(comboNumber.transform.position.x, comboNumber.transform.position.y + 1f, comboNumber.transform.position.z);
         move.oneTime = true;
     }
 
@@ -842,7 +841,6 @@ public class AttackAnimationEventReciever : MonoBehaviour
                 sword2.enableCollider();
                 sword2.canHit = true;
             }
-            AIController Controller = GetComponent<AIController>();
             // For non-players the weapon is also flagged as an enemy attack. For the player a
             // global flag is set instead, so the two cases are kept apart.
             if (isPlayer == false)
@@ -870,7 +868,6 @@ public class AttackAnimationEventReciever : MonoBehaviour
         {
             punch2Weapon.enableCollider();
             punch2Weapon.canHit = true;
-            AIController Controller = GetComponent<AIController>();
             if (isPlayer == false)
             {
                 punch2Weapon.setEnemyAttack(true);

@@ -165,16 +165,14 @@ public class EpisodeManager : SingeltonBase<EpisodeManager>
     }
 
     private int IdentifyEpisodeNum(int Level) {
-        int mEpisodeNum=0;
         for (int i = 0; i < TotalEpisodes(); i++) {
             // An episode's levels run from its min + 1 up to its max; a level in none falls back
             // to episode 0.
             if (Level>getMinLevelofEpisode(i) && Level<=getMaxLevelofEpisode(i)){
-                mEpisodeNum = i;
-                return mEpisodeNum;
+                return i;
             }
         }
-        return mEpisodeNum;
+        return 0;
     
     }
 
