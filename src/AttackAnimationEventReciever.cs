@@ -383,7 +383,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
         if (Constants.isHangingWithObject)
         {
             Constants.isladder = true;
-            GameObject[] Pipes_obj = GameObject.FindGameObjectsWithTag(Constants.LadderTag);
+            GameObject[] Ladders_obj = GameObject.FindGameObjectsWithTag(Constants.LadderTag);
 
             // If the player is not at the ladder base, the climb is treated as starting from the
             // top. That picks baseChildTop and the LadderDown trigger.
@@ -391,10 +391,10 @@ public class AttackAnimationEventReciever : MonoBehaviour
             {
                 Constants.is_onladderTop = true;
             }
-            bool Do = false;
-            for (int i = 0; i < Pipes_obj.Length; i++)
+            bool isAttached = false;
+            for (int i = 0; i < Ladders_obj.Length; i++)
             {
-                if (Vector3.Distance(gameObject.transform.position, Pipes_obj[i].transform.position) < 2f)
+                if (Vector3.Distance(gameObject.transform.position, Ladders_obj[i].transform.position) < 2f)
                 {
                     gameObject.GetComponent<NavMeshAgent>().enabled = false;
                     // The Animator is switched off while the position and facing are forced, so
@@ -406,22 +406,22 @@ public class AttackAnimationEventReciever : MonoBehaviour
                     GameObject ColObj;
                     if (Constants.is_onladderTop)
                     {
-                        ColObj = Pipes_obj[i].transform.FindChild("baseChildTop").gameObject;
+                        ColObj = Ladders_obj[i].transform.FindChild("baseChildTop").gameObject;
                     }
                     else
                     {
-                        ColObj = Pipes_obj[i].transform.FindChild("baseChild").gameObject;
+                        ColObj = Ladders_obj[i].transform.FindChild("baseChild").gameObject;
                     }
                    gameObject.transform.position = new Vector3(ColObj.transform.position.x, gameObject.transform.position.y, ColObj.transform.position.z);
                     // LookAt can tilt the character. Only the yaw it produces is kept, and pitch
                     // and roll are restored from the earlier angles.
                     Vector3 tempAngles = gameObject.transform.localEulerAngles;
-                    gameObject.transform.LookAt(Pipes_obj[i].transform.position);
-                    gameObject.transform.LookAt(Pipes_obj[i].transform.position);
-                    gameObject.transform.LookAt(Pipes_obj[i].transform.position);
-                    gameObject.transform.LookAt(Pipes_obj[i].transform.position);
-                    gameObject.transform.LookAt(Pipes_obj[i].transform.position);
-                    gameObject.transform.LookAt(Pipes_obj[i].transform.position);
+                    gameObject.transform.LookAt(Ladders_obj[i].transform.position);
+                    gameObject.transform.LookAt(Ladders_obj[i].transform.position);
+                    gameObject.transform.LookAt(Ladders_obj[i].transform.position);
+                    gameObject.transform.LookAt(Ladders_obj[i].transform.position);
+                    gameObject.transform.LookAt(Ladders_obj[i].transform.position);
+                    gameObject.transform.LookAt(Ladders_obj[i].transform.position);
                     gameObject.transform.localEulerAngles = new Vector3(tempAngles.x, gameObject.transform.localEulerAngles.y, tempAngles.z);
 
                     // The position is snapped to the ladder anchor a second time after turning to
@@ -440,12 +440,12 @@ public class AttackAnimationEventReciever : MonoBehaviour
                     {
                         gameObject.GetComponent<Animator>().SetBool("EnableLadderMovement", true);
                     }
-                    Do = true;
+                    isAttached = true;
                     gameObject.GetComponent<Controller3DExample>().JamJoystick = false;
                     break;
                 }
             }
-            if (!Do)
+            if (!isAttached)
             {
                 Constants.isHangingWithObject = !Constants.isHangingWithObject;
             }
@@ -497,7 +497,7 @@ public class AttackAnimationEventReciever : MonoBehaviour
         {
             Constants.isPipeClimb = true;
             GameObject[] Pipes_obj = GameObject.FindGameObjectsWithTag(Constants.PipeTag);
-            bool Do = false;
+            bool isAttached = false;
             for (int i = 0; i < Pipes_obj.Length; i++)
             {
                 Debug.LogError(Vector3.Distance(gameObject.transform.position, Pipes_obj[i].transform.position));
@@ -507,17 +507,17 @@ public class AttackAnimationEventReciever : MonoBehaviour
                 {
                     gameObject.GetComponent<Controller3DExample>().JamJoystick = true;
                     GameObject ColObj = Pipes_obj[i].transform.GetChild(0).gameObject;
-                    EnableClimbDown x = ColObj.GetComponent<EnableClimbDown>();
+                    EnableClimbDown offsets = ColObj.GetComponent<EnableClimbDown>();
                     float x_offsetForPipe = 0;
                     float y_offsetForPipe = 0;
                     float z_offsetForPipe = 0;
                     // The offsets are optional. A pipe anchor with no EnableClimbDown attaches
                     // with zero offset.
-                    if (x)
+                    if (offsets)
                     {
-                        x_offsetForPipe = x.X_offset;
-                        y_offsetForPipe = x.Y_offset;
-                        z_offsetForPipe = x.Z_offset;
+                        x_offsetForPipe = offsets.X_offset;
+                        y_offsetForPipe = offsets.Y_offset;
+                        z_offsetForPipe = offsets.Z_offset;
                     }
                     gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
                     gameObject.transform.position = new Vector3(ColObj.transform.position.x, gameObject.transform.position.y, ColObj.transform.position.z);
@@ -533,12 +533,12 @@ public class AttackAnimationEventReciever : MonoBehaviour
                     gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
                     gameObject.GetComponent<Animator>().SetBool("EnablePipeMovement", true);
                     gameObject.GetComponent<NavMeshAgent>().enabled = false;
-                    Do = true;
+                    isAttached = true;
                     gameObject.GetComponent<Controller3DExample>().JamJoystick = false;
                     break;
                 }
             }
-            if (!Do)
+            if (!isAttached)
             {
                 Constants.isHangingWithObject = !Constants.isHangingWithObject;
             }
